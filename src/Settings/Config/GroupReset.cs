@@ -1,0 +1,8 @@
+using Common.Interfaces.Setup;
+
+namespace Common.Config
+{
+    public class GroupReset
+    {
+    }
+}

@@ -1,0 +1,43 @@
+using System.Linq;
+using Common.Config.Attributes;
+using Common.Config.TestSettings.Common;
+using Common.Interfaces.Enums;
+
+namespace Common.Config.TestSettings.Simulators.Hls
+{
+    public class HlsSettings : Settings
+    {
+        private OutputType m_outputType = OutputType.Sim8258;
+        private int m_defaultLevel = 70;
+        private SimulationMode m_simulationMode = SimulationMode.Calibrated1DiffuseField;
+
+        [Group(GroupNames.GENERAL_GROUP)]
+        [View(ViewType.ListRadioButton)]
+        [AvailableValuesResolver(nameof(AvailableOutputsHelper.PlaybackOutputs), "Common.Config.TestSettings.Common.AvailableOutputsHelper", false)]
+        [Label(nameof(Strings.Output_Desc))]
+        public OutputType OutputType
+        {
+            get => AvailableOutputsHelper.PlaybackOutputs.Any(o => (OutputType) o == m_outputType) ? m_outputType : (OutputType)AvailableOutputsHelper.PlaybackOutputs.FirstOrDefault();
+            set => SetProperty(value, ref m_outputType);
+        }
+
+        [Group(GroupNames.GENERAL_GROUP)]
+        [View(ViewType.Slider, 0, 100, 5)]
+        [Label(nameof(Strings.DefaultLevel_Desc))]
+        public int DefaultLevel
+        {
+            get => m_defaultLevel;
+            set => SetProperty(value, ref m_defaultLevel);
+        }
+
+        [Group(GroupNames.GENERAL_GROUP)]
+        [View(ViewType.ListRadioButton)]
+        [AvailableValuesList(SimulationMode.Calibrated2FreeField, SimulationMode.Calibrated1FreeField, SimulationMode.Calibrated1DiffuseField, SimulationMode.NonCalibrated1FreeField, SimulationMode.NonCalibrated1DiffuseField)]
+        [Label(nameof(SimulationMode))]
+        public SimulationMode SimulationMode
+        {
+            get => m_simulationMode;
+            set => SetProperty(value, ref m_simulationMode);
+        }
+    }
+}

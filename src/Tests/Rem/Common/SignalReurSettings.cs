@@ -1,0 +1,33 @@
+using Common.Config.Attributes;
+using Common.Config.Helpers;
+using Common.Config.TestSettings.Common;
+using Common.SuiteTools;
+using Common.Interfaces.Consts;
+using Common.Interfaces.Enums;
+using Common.Interfaces.Setup;
+using Seldavex.MvvmTools.Collections;
+using Newtonsoft.Json;
+using Localization;
+
+namespace Common.Config.TestSettings.Rem.Common
+{
+    public class SignalReurSettings : Settings, ISignalSettings
+    {
+        private AsyncObservableCollection<SignalType> m_signals = new AsyncObservableCollection<SignalType>();
+        private SignalType m_defaultSignal = SignalType.PinkNoise;
+        
+        [AvailableValuesList(SignalType.PinkNoise, SignalType.CarrotPassage, SignalType.Sweep, SignalType.Pips, SignalType.CarrotPassageReversed), View(ViewType.ListCheckbox), Label("Signals_Desc"), Group("Signal_Reur_Group")]
+        public AsyncObservableCollection<SignalType> Signals
+        {
+            get { return m_signals; }
+            set { SetProperty(value, ref m_signals); }
+        }
+
+        [Label("DefaultSignal_Desc"), AvailableValuesList(SignalType.PinkNoise, SignalType.CarrotPassage, SignalType.Sweep, SignalType.Pips, SignalType.CarrotPassageReversed), View(ViewType.ComboBox), Group("Signal_Reur_Group")]
+        public SignalType DefaultSignal
+        {
+            get { return m_defaultSignal; }
+            set { SetProperty(value, ref m_defaultSignal); }
+        }
+    }
+}
