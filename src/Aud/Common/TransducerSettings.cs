@@ -1,6 +1,5 @@
 using Common.Config.Attributes;
 using Common.Interfaces.Enums;
-using Common.Interfaces.TestHardware;
 using Common.Interfaces.Transducers;
 using Common.SuiteTools;
 using Seldavex.MvvmTools.Collections;

@@ -31,7 +31,7 @@ namespace Common.Config
 
         public bool ShouldSerializeSettingModuleId()
         {
-            return SettingFlags.HasFlag(SettingFlags.HasModule);
+            return SettingFlags.HasFlag(SettingFlags.ModuleSetting);
         }
 
     }

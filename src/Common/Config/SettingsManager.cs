@@ -261,7 +261,7 @@ namespace Common.Config
                     if (!userSpecific || User != null)
                     {
                         var filePath = userSpecific
-                            ? Path.Combine(m_configuration.UserSettingsPath, User.Guid.ToString().ToUpper() + "\\" + fileName)
+                            ? Path.Combine(m_configuration.UserSettingsPath, User.Guid.ToString().ToUpper(), fileName)
                             : Path.Combine(m_configuration.CommonSettingsPath, fileName);
 
                         if (File.Exists(filePath))
@@ -565,8 +565,8 @@ namespace Common.Config
                 }
                 if (UseDefaultDates && m_userDefaultSettingsDates != null && m_userDefaultSettingsDatesChanged)
                 {
-                    SaveJson(Path.Combine(m_configuration.UserSettingsPath, User.Guid.ToString(), DefaultSettingsDatesFile),
-                        m_userDefaultSettingsDates, User.EncryptorTransform);
+                    SaveJson(Path.Combine(m_configuration.UserSettingsPath, User.Guid.ToString().ToUpper(), DefaultSettingsDatesFile),
+                        m_userDefaultSettingsDates, User.EncryptorTransform ?? m_configuration.EncryptorTransform);
                     m_userDefaultSettingsDatesChanged = false;
                 }
             }

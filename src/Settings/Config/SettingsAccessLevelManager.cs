@@ -1,4 +1,3 @@
-using Common.Interfaces.Config;
 using Common.Interfaces.Enums;
 using Common.SuiteTools;
 using Newtonsoft.Json;

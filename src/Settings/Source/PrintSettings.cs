@@ -1,6 +1,5 @@
 using Common.Config.Attributes;
 using Common.Interfaces.Enums;
-using Common.Interfaces.Print;
 using Common.Interfaces.Setup;
 using System.Collections.Generic;
 using System.Windows;

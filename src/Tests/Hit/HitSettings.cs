@@ -2,7 +2,6 @@ using Common.Config.Attributes;
 using Common.Config.Helpers;
 using Common.Config.TestSettings.Common;
 using Common.SuiteTools;
-using Common.Interfaces.Consts;
 using Common.Interfaces.Enums;
 using Seldavex.MvvmTools.Collections;
 using Seldavex.MvvmTools.Collections.Interfaces;

@@ -7,7 +7,6 @@ using Common.Interfaces.Enums;
 using Common.SuiteTools;
 using Seldavex.MvvmTools.Collections;
 using Seldavex.MvvmTools.Collections.Interfaces;
-using Seldavex.MvvmTools.Extensions;
 using Newtonsoft.Json;
 
 namespace Common.Config.TestSettings.Rem.Fitting;

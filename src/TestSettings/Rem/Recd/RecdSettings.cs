@@ -1,4 +1,5 @@
 using Common.Config.Attributes;
+using Common.Config.TestSettings.Common;
 using Common.Interfaces.Enums;
 using Newtonsoft.Json;
 

@@ -2,7 +2,6 @@ using Common.Config.Attributes;
 using Common.Config.Helpers;
 using Common.Config.TestSettings.Common;
 using Common.SuiteTools;
-using Common.Interfaces.Consts;
 using Common.Interfaces.Enums;
 using Common.Interfaces.Setup;
 using Seldavex.MvvmTools.Collections;

@@ -1,0 +1,123 @@
+// Stand-in for the maker's Seldavex.MvvmTools assembly (collections): only the members Settings.dll uses.
+using System;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.Linq;
+
+namespace Seldavex.MvvmTools.Collections.Interfaces
+{
+    /// <summary>
+    /// A list that notifies its changes.
+    /// </summary>
+    public interface IObservableCollection<T> : IList<T>, INotifyCollectionChanged
+    {
+        int RemoveAll(Predicate<T> match);
+    }
+}
+
+namespace Seldavex.MvvmTools.Collections
+{
+    using Seldavex.MvvmTools.Collections.Interfaces;
+
+    public class ObservableCollection<T> : System.Collections.ObjectModel.ObservableCollection<T>, IObservableCollection<T>
+    {
+        public ObservableCollection()
+        {
+        }
+
+        public ObservableCollection(IEnumerable<T> items)
+            : base(items)
+        {
+        }
+
+        public void AddRange(IEnumerable<T> items)
+        {
+            foreach (var item in items)
+            {
+                Add(item);
+            }
+        }
+
+        /// <summary>
+        /// Removes every item that matches; returns how many were removed.
+        /// </summary>
+        public int RemoveAll(Predicate<T> match)
+        {
+            var removed = this.Where(item => match(item)).ToList();
+            removed.ForEach(item => Remove(item));
+            return removed.Count;
+        }
+
+        /// <summary>
+        /// Inserts the item before the first item with a greater key.
+        /// </summary>
+        public void AddSorted<TKey>(T item, Func<T, TKey> keySelector)
+        {
+            var comparer = Comparer<TKey>.Default;
+            var key = keySelector(item);
+            var index = 0;
+            while (index < Count && comparer.Compare(keySelector(this[index]), key) <= 0)
+            {
+                index++;
+            }
+            Insert(index, item);
+        }
+    }
+
+    /// <summary>
+    /// Collection meant to be changed from any thread; changes are serialised by a lock.
+    /// </summary>
+    public class AsyncObservableCollection<T> : ObservableCollection<T>
+    {
+        private readonly object m_lock = new object();
+
+        protected override void InsertItem(int index, T item)
+        {
+            lock (m_lock)
+            {
+                base.InsertItem(index, item);
+            }
+        }
+
+        protected override void RemoveItem(int index)
+        {
+            lock (m_lock)
+            {
+                base.RemoveItem(index);
+            }
+        }
+
+        protected override void SetItem(int index, T item)
+        {
+            lock (m_lock)
+            {
+                base.SetItem(index, item);
+            }
+        }
+
+        protected override void ClearItems()
+        {
+            lock (m_lock)
+            {
+                base.ClearItems();
+            }
+        }
+    }
+
+    /// <summary>
+    /// Async collection that keeps its items in ascending order.
+    /// </summary>
+    public class AsyncOrderedObservableCollection<T> : AsyncObservableCollection<T>
+    {
+        protected override void InsertItem(int index, T item)
+        {
+            var comparer = Comparer<T>.Default;
+            index = 0;
+            while (index < Count && comparer.Compare(this[index], item) <= 0)
+            {
+                index++;
+            }
+            base.InsertItem(index, item);
+        }
+    }
+}
