@@ -59,6 +59,9 @@ namespace SettingsExample
             {
                 Directory.CreateDirectory(dir);
             }
+            // The suite's installer ships default settings files; write two when the folder has none.
+            ShipDefault(configuration, "CalibrationSettings", "{ \"OperatorName\": \"Shipped operator\" }");
+            ShipDefault(configuration, "GeneralSettings", "{ \"DefaultEarside\": \"Right\" }");
             SuiteProps.Configuration = configuration;
             var userA = new User("0A0A0A0A-0000-0000-0000-00000000000A");
             var userB = new User("0B0B0B0B-0000-0000-0000-00000000000B");
@@ -93,6 +96,16 @@ namespace SettingsExample
             Console.WriteLine($"import from {exportFile}: {manager.Import(exportFile)}, read-only={manager.IsReadOnly}");
             Console.WriteLine($"after import: CalibrationPeriod={manager.GetSetting<CalibrationSettings>().CalibrationPeriod}, user A DefaultEarside={manager.GetSetting<GeneralSettings>().DefaultEarside}");
             return 0;
+        }
+
+        private static void ShipDefault(IConfiguration configuration, string name, string json)
+        {
+            var file = Path.Combine(configuration.DefaultSettingsPath, name + ".cjson");
+            if (!File.Exists(file))
+            {
+                File.WriteAllText(file, json);
+                Console.WriteLine($"shipped default {file}: {json}");
+            }
         }
     }
 }

@@ -9,7 +9,7 @@ namespace Common.Config.Suite.Aud
 {
     public class InputCalibrationSettings
     {
-        private const string CalibrationFile = "Calibration\\AudiometryInput.json";
+        private static readonly string CalibrationFile = Path.Combine("Calibration", "AudiometryInput.json");
 
         [JsonProperty]
         private int Version { get; set; } = 1;
