@@ -15,9 +15,9 @@ public static class FittingAgeExstensions
 
         var months = DateTime.Now.Month - birthDate.Month;
         months += (DateTime.Now.Year - birthDate.Year) * 12;
-        if (months >= 1 && months <= 12)
+        if (months <= 12)
         {
-            return (FittingAge) months;
+            return (FittingAge) Math.Max(months, 1);
         }
 
         if (months <= 15)

@@ -26,9 +26,9 @@ namespace Common.Config.TestSettings.Aud.ToneAudiometry {
         public double Frequency {
             get => m_frequency;
             set {
-                if (value == m_frequency) return;
                 if (value < 125) value = 125;
                 if (value > 8000) value = 8000;
+                if (value == m_frequency) return;
                 m_frequency = value;
                 OnPropertyChanged(nameof(Frequency));
             }
