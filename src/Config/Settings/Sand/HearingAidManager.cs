@@ -231,7 +231,7 @@ namespace Common.Config.TestSettings.Common
 
     private void OnHearingAidPropertyChanged(object sender, PropertyChangedEventArgs args)
     {
-      if (args.PropertyName != nameof(HearingAidSettings.Name))
+      if (args.PropertyName != nameof(HearingAidSettings.Name) && args.PropertyName != nameof(HearingAidSettings.Description))
       {
         (sender as HearingAidSettings).Name = null;
       }
