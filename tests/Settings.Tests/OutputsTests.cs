@@ -5,6 +5,8 @@ using Common.Config.Suite;
 using Common.Config.TestSettings.Common;
 using Common.Config.TestSettings.Rem.Common;
 using Common.Config.TestSettings.Rem.Recd;
+using Common.Config.TestSettings.Simulators.Hls;
+using Common.Config.TestSettings.Simulators.Mha;
 using Common.Interfaces.Enums;
 using Common.Interfaces.Hardware;
 using Common.SuiteTools;
@@ -60,6 +62,21 @@ namespace Settings.Tests
             AvailableOutputsHelper.Hardware = null;
             Assert.Equal(new object[] { OutputType.EarSpeaker, OutputType.Free_Field_Left }, AvailableOutputsHelper.RecdOutputs);
             Assert.Equal(new object[] { OutputType.Free_Field_Left }, AvailableOutputsHelper.FfOutputs);
+        }
+
+        [Fact]
+        public void SimulatorOutputFallsBackToTheFirstPlaybackOutput()
+        {
+            AvailableOutputsHelper.Hardware = new TestHardware("SIM-1", OutputType.Playback, OutputType.Sim8258);
+            var hls = new HlsSettings();
+            var mha = new MhaSettings();
+            Assert.Equal(OutputType.Sim8258, hls.OutputType);
+            Assert.Equal(OutputType.Playback, mha.OutputType);
+
+            mha.OutputType = OutputType.Sim8258;
+            AvailableOutputsHelper.Hardware = new TestHardware("SIM-2", OutputType.TwoChannel);
+            Assert.Equal(OutputType.TwoChannel, mha.OutputType);
+            Assert.Equal(OutputType.TwoChannel, hls.OutputType);
         }
 
         [Fact]
