@@ -198,8 +198,6 @@ namespace Common.SuiteTools
             m_decimals = decimals;
         }
 
-        public override bool CanRead => false;
-
         public override bool CanConvert(Type objectType) =>
             objectType == typeof(double) || objectType == typeof(float) || objectType == typeof(decimal);
 
@@ -210,7 +208,7 @@ namespace Common.SuiteTools
 
         public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
         {
-            throw new NotSupportedException();
+            return Convert.ChangeType(reader.Value, objectType, System.Globalization.CultureInfo.InvariantCulture);
         }
     }
 

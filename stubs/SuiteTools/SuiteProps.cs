@@ -53,7 +53,7 @@ namespace Common.SuiteTools
     {
         public static string CultureCode => SuiteProps.Configuration?.Culture ?? CultureInfo.CurrentUICulture.Name;
 
-        public static string LanguageCode => Language(CultureCode);
+        private static string LanguageCode => Language(CultureCode);
 
         public static string RegionCode => Region(CultureCode);
 
