@@ -32,19 +32,11 @@ namespace Common.Interfaces.JsonConverters
 
         public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
         {
-            if (reader.TokenType == JsonToken.Null || reader.TokenType == JsonToken.Undefined)
+            if (reader.TokenType == JsonToken.Null)
             {
                 return null;
             }
-            if (reader.TokenType != JsonToken.String)
-            {
-                // Not an id: skip the value like unknown hardware instead of failing the whole file.
-                reader.Skip();
-                return null;
-            }
-
-            string id = (string)reader.Value;
-            return SuiteProps.Resolve<IHardwareManager>()?.GetHardware(id);
+            return SuiteProps.Resolve<IHardwareManager>()?.GetHardware((string)reader.Value);
         }
     }
 }

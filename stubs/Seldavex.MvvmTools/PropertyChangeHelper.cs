@@ -74,8 +74,7 @@ namespace Seldavex.MvvmTools.Helpers.Implementations
             }
             var properties = source.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)
                 .Where(p => p.CanRead && p.GetSetMethod() != null && p.GetIndexParameters().Length == 0
-                            && !p.IsDefined(typeof(CloneIgnoreAttribute), true)
-                            && p.DeclaringType.IsInstanceOfType(target));
+                            && !p.IsDefined(typeof(CloneIgnoreAttribute), true));
             foreach (var property in properties)
             {
                 property.SetValue(target, property.GetValue(source));

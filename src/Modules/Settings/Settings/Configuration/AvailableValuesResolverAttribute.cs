@@ -72,19 +72,14 @@ namespace Common.Config.Attributes
 
         private Type FindType()
         {
-            var loaded = AppDomain.CurrentDomain.GetAssemblies();
             if (m_assemblyFile == null)
-                return Type.GetType(m_typeName) ?? loaded.Select(a => a.GetType(m_typeName)).FirstOrDefault(t => t != null);
+                return Type.GetType(m_typeName);
 
             var name = Path.GetFileNameWithoutExtension(m_assemblyFile);
-            var assembly = loaded.FirstOrDefault(a => string.Equals(a.GetName().Name, name, StringComparison.OrdinalIgnoreCase));
-            if (assembly == null)
-            {
-                var path = Path.Combine(Path.GetDirectoryName(typeof(AvailableValuesResolverAttribute).Assembly.Location), m_assemblyFile);
-                if (File.Exists(path))
-                    assembly = Assembly.LoadFrom(path);
-            }
-            return assembly?.GetType(m_typeName);
+            var assembly = AppDomain.CurrentDomain.GetAssemblies()
+                               .FirstOrDefault(a => string.Equals(a.GetName().Name, name, StringComparison.OrdinalIgnoreCase))
+                           ?? Assembly.LoadFrom(Path.Combine(Path.GetDirectoryName(typeof(AvailableValuesResolverAttribute).Assembly.Location), m_assemblyFile));
+            return assembly.GetType(m_typeName);
         }
     }
 }
