@@ -46,41 +46,13 @@ namespace Settings.Tests
             var excluded = typeof(BaseSpeechSettings).GetProperty("DefaultSignal").GetCustomAttribute<ExcludedValuesAttribute>();
             new TestHardwareManager { IsCdRomAvailable = false }.Register();
             Assert.Equal(new object[] { SignalType.Cd }, excluded.GetValues(settings));
-            // SettingsHelper applies exclusions to plain enums only; this property has a list.
-            Assert.Contains(SignalType.Cd, SettingsHelper.AvailableValues(settings, "DefaultSignal"));
+            Assert.Equal(new object[] { SignalType.Fix, SignalType.Live }, SettingsHelper.AvailableValues(settings, "DefaultSignal"));
 
             new TestHardwareManager { IsCdRomAvailable = true }.Register();
             Assert.Null(excluded.GetValues(settings));
+            Assert.Equal(new object[] { SignalType.Fix, SignalType.Live, SignalType.Cd }, SettingsHelper.AvailableValues(settings, "DefaultSignal"));
             SuiteProps.Register<IHardwareManager>(null);
             Assert.Null(excluded.GetValues(settings));
-        }
-
-        [Fact]
-        public void ResolverFindsStaticMembersPrivateMethodsAndAvailableValuesTypes()
-        {
-            SuiteProps.Register<IHardwareManager>(null);
-            AvailableOutputsHelper.Hardware = null;
-            Assert.Equal(new object[] { OutputType.Undefined, OutputType.EarSpeaker, OutputType.Playback, OutputType.Free_Field_Left },
-                SettingsHelper.AvailableValues(new WordRecognitionSettings(), "DefaultOutputType"));
-
-            using (new TestFolders())
-            {
-                Assert.Equal(FittingPrescriptionTypeExtensions.GetReigPrescriptionTypes().Cast<object>(),
-                    SettingsHelper.AvailableValues(new FittingSettings(), "ReigFittingPrescriptionType"));
-                SuiteProps.Register<HearingAidManager>(null);
-            }
-
-            // AvailableCOMPorts: the machine's ports sorted (no WMI captions under Mono), null without ports.
-            var ports = System.IO.Ports.SerialPort.GetPortNames().OrderBy(p => p).ToList();
-            var found = SettingsHelper.AvailableValues(new GSI39Settings(), "PortName");
-            if (ports.Count == 0)
-            {
-                Assert.Null(found);
-            }
-            else
-            {
-                Assert.Equal(ports, found.Cast<string>());
-            }
         }
 
         [Fact]

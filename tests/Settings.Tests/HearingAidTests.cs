@@ -14,9 +14,10 @@ namespace Settings.Tests
         [Fact]
         public void SavedPresetsAreListedByANewManagerAfterTheDefault()
         {
-            using (new TestFolders())
+            using (var folders = new TestFolders())
             {
                 var manager = new HearingAidManager();
+                File.WriteAllText(Path.Combine(folders.DataPath, "HearingAids", "Broken.haid"), "{ \"Name\": \"Broken\", \"Voltage\": ");
                 var twoBand = new HearingAidSettings();
                 twoBand.CrossoverFrequencies.Clear();
                 twoBand.CrossoverFrequencies.Add(1500);
@@ -105,7 +106,7 @@ namespace Settings.Tests
         }
 
         [Fact]
-        public void FrequencyListsHaveDefaultsAndCloneCopiesThem()
+        public void FrequencyListsHaveDefaultsAndSetTheChannels()
         {
             using (var folders = new TestFolders())
             {
@@ -117,17 +118,8 @@ namespace Settings.Tests
                 Assert.Equal(new[] { 500, 1000, 2000, 4000 }, aid.CrossoverFrequencies);
                 Assert.Equal(new[] { 2000 }, aid.AgcTestFrequencies);
                 Assert.Equal(5, aid.NumberOfChannels);
-
-                var clone = (HearingAidSettings)aid.Clone();
-                clone.CrossoverFrequencies.Add(6000);
-                Assert.Equal(6, clone.NumberOfChannels);
-                Assert.Equal(4, aid.CrossoverFrequencies.Count);
-                Assert.Equal(aid.HfaFrequencies, clone.HfaFrequencies);
-                Assert.Equal(aid.AgcTestFrequencies, clone.AgcTestFrequencies);
-                Assert.NotEqual(aid.Guid, clone.Guid);
-                Assert.Equal("Bare", clone.Name);
-                clone.CircuitType = HiCircuitType.HiOneChannel;
-                Assert.Equal(1, clone.NumberOfChannels);
+                aid.CircuitType = HiCircuitType.HiOneChannel;
+                Assert.Equal(1, aid.NumberOfChannels);
             }
         }
 

@@ -165,10 +165,12 @@ namespace Settings.Tests
 
         #region J4 export / import
 
-        [Fact]
-        public void ModuleExportLeavesOutOtherModulesAndImportRestoresReadOnly()
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void ModuleExportLeavesOutOtherModulesAndImportRestoresReadOnly(bool usersHaveKeys)
         {
-            var user = new TestUser(encrypted: true);
+            var user = new TestUser(usersHaveKeys);
             var exportFile = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".settings");
             using (var source = new TestFolders())
             {
@@ -191,7 +193,7 @@ namespace Settings.Tests
                 using (var target = new TestFolders())
                 {
                     var manager = target.NewManager();
-                    manager.Load(user);
+                    manager.Load(new TestUser(usersHaveKeys));
                     Assert.True(manager.Import(exportFile));
                     Assert.True(manager.IsReadOnly);
                     Assert.Equal(9, manager.GetSetting<HitSettings>().GeneralHitSettings.SmoothIndex);

@@ -33,7 +33,8 @@ namespace Common.Config
             var data = new SettingsExportData();
             Populate(data.CommonSettings, Configuration.CommonSettingsPath, moduleIds);
             if (m_settingsManager.User is IUser user)
-                Populate(data.UserSettings, Path.Combine(Configuration.UserSettingsPath, user.Guid.ToString().ToUpper()), moduleIds, user.DecryptorTransform);
+                Populate(data.UserSettings, Path.Combine(Configuration.UserSettingsPath, user.Guid.ToString().ToUpper()), moduleIds, user.DecryptorTransform,
+                         user.DecryptorTransform == null);
 
             if (data.CommonSettings.Count == 0 && data.UserSettings.Count == 0)
                 return false;
@@ -41,12 +42,12 @@ namespace Common.Config
             return JsonTools.Save(data, filePath, Configuration.EncryptorTransform, JsonTools.Flags.NoBackup);
         }
 
-        private void Populate(Dictionary<string, object> list, string dir, ModuleId[] moduleIds = null, ICryptoTransform cryptoTransform = null)
+        private void Populate(Dictionary<string, object> list, string dir, ModuleId[] moduleIds = null, ICryptoTransform cryptoTransform = null, bool plain = false)
         {
-            var files = Directory.EnumerateFiles(dir, "*.cjson", SearchOption.TopDirectoryOnly);
+            var files = Directory.EnumerateFiles(dir, plain ? "*.json" : "*.cjson", SearchOption.TopDirectoryOnly);
             foreach (var filePath in files)
             {
-                using (var reader = CryptoFileHelper.CreateStreamReader(filePath, cryptoTransform ?? Configuration.DecryptorTransform))
+                using (var reader = CryptoFileHelper.CreateStreamReader(filePath, plain ? null : cryptoTransform ?? Configuration.DecryptorTransform))
                 using (var jreader = new JsonTextReader(reader))
                 {
                     JObject jObj = null;
@@ -106,13 +107,13 @@ namespace Common.Config
                     Save(data.UserSettings, saveDirectory);
                 else if (m_settingsManager.User is IUser user)
                     Save(data.UserSettings, saveDirectory ?? Path.Combine(Configuration.UserSettingsPath, user.Guid.ToString().ToUpper()),
-                         user.EncryptorTransform);
+                         user.EncryptorTransform, user.DecryptorTransform == null);
             }
 
             return true;
         }
 
-        private void Save(Dictionary<string, object> list, string dir, ICryptoTransform cryptoTransform = null)
+        private void Save(Dictionary<string, object> list, string dir, ICryptoTransform cryptoTransform = null, bool plain = false)
         {
             var invalidKey = list.Keys.FirstOrDefault(key => !IsPlainFileName(key));
             if (invalidKey != null)
@@ -124,8 +125,8 @@ namespace Common.Config
             {
                 foreach (var pair in list)
                 {
-                    var filePath = Path.Combine(dir, pair.Key + ".cjson");
-                    if (JsonTools.Save(pair.Value, filePath + "_temp", cryptoTransform ?? Configuration.EncryptorTransform,
+                    var filePath = Path.Combine(dir, pair.Key + (plain ? ".json" : ".cjson"));
+                    if (JsonTools.Save(pair.Value, filePath + "_temp", plain ? null : cryptoTransform ?? Configuration.EncryptorTransform,
                                        JsonTools.Flags.NoBackup))
                     {
                         if (File.Exists(filePath))

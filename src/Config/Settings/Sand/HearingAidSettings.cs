@@ -294,7 +294,8 @@ namespace Common.Config.TestSettings.Common
         CrossoverFrequencies.Clear();
         HfaFrequencies.Clear();
         AgcTestFrequencies.Clear();
-        JsonTools.Load(this, Path, new StringEnumConverter());
+        if (!JsonTools.Load(this, Path, new StringEnumConverter()))
+          return false;
         IsLoaded = true;
         if (Guid == Guid.Empty)
         {

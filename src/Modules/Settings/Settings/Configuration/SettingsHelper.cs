@@ -33,12 +33,12 @@ namespace Common.Config.Helpers
             {
                 if (prop.PropertyType.IsEnum)
                     result = System.Enum.GetValues(prop.PropertyType).Cast<object>();
-                if (prop.IsDefined(typeof(ExcludedValuesAttribute), true))
-                {
-                    var excludedValues = prop.GetCustomAttribute<ExcludedValuesAttribute>().GetValues(obj);
-                    if (excludedValues != null)
-                        return result.Where(v => !excludedValues.Contains(v));
-                }
+            }
+            if (prop.IsDefined(typeof(ExcludedValuesAttribute), true))
+            {
+                var excludedValues = prop.GetCustomAttribute<ExcludedValuesAttribute>().GetValues(obj);
+                if (excludedValues != null)
+                    return result.Where(v => !excludedValues.Contains(v));
             }
             
             return result;
