@@ -1,6 +1,7 @@
 // The library's start: does the suite's part (configuration, users) and goes through the settings store jobs.
 using System;
 using System.IO;
+using System.Linq;
 using System.Security.Cryptography;
 using Common.Config;
 using Common.Config.Suite;
@@ -9,6 +10,7 @@ using Common.Interfaces.Access;
 using Common.Interfaces.Configuration;
 using Common.Interfaces.Enums;
 using Common.SuiteTools;
+using Newtonsoft.Json.Linq;
 
 namespace SettingsExample
 {
@@ -93,6 +95,9 @@ namespace SettingsExample
             // J4: export, then import into the same folders (the manager turns read-only).
             var exportFile = Path.Combine(configuration.DataPath, "export.settings");
             Console.WriteLine($"export to {exportFile}: {manager.Export(exportFile)}");
+            var exported = JObject.Parse(File.ReadAllText(exportFile));
+            Console.WriteLine($"exported common settings: {string.Join(", ", ((JObject)exported["CommonSettings"]).Properties().Select(p => p.Name))}; " +
+                              $"user settings: {string.Join(", ", ((JObject)exported["UserSettings"]).Properties().Select(p => p.Name))}");
             Console.WriteLine($"import from {exportFile}: {manager.Import(exportFile)}, read-only={manager.IsReadOnly}");
             Console.WriteLine($"after import: CalibrationPeriod={manager.GetSetting<CalibrationSettings>().CalibrationPeriod}, user A DefaultEarside={manager.GetSetting<GeneralSettings>().DefaultEarside}");
             return 0;
