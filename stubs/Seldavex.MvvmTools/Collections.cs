@@ -65,43 +65,10 @@ namespace Seldavex.MvvmTools.Collections
     }
 
     /// <summary>
-    /// Collection meant to be changed from any thread; changes are serialised by a lock.
+    /// Collection the suite changes from any thread; nothing here does, so it is a plain collection.
     /// </summary>
     public class AsyncObservableCollection<T> : ObservableCollection<T>
     {
-        private readonly object m_lock = new object();
-
-        protected override void InsertItem(int index, T item)
-        {
-            lock (m_lock)
-            {
-                base.InsertItem(index, item);
-            }
-        }
-
-        protected override void RemoveItem(int index)
-        {
-            lock (m_lock)
-            {
-                base.RemoveItem(index);
-            }
-        }
-
-        protected override void SetItem(int index, T item)
-        {
-            lock (m_lock)
-            {
-                base.SetItem(index, item);
-            }
-        }
-
-        protected override void ClearItems()
-        {
-            lock (m_lock)
-            {
-                base.ClearItems();
-            }
-        }
     }
 
     /// <summary>

@@ -54,10 +54,6 @@ namespace Seldavex.MvvmTools.Helpers.Implementations
         /// </summary>
         public static object CloneObject(object source)
         {
-            if (source == null)
-            {
-                return null;
-            }
             var clone = Activator.CreateInstance(source.GetType(), true);
             Copy(source, clone);
             return clone;
@@ -68,13 +64,8 @@ namespace Seldavex.MvvmTools.Helpers.Implementations
         /// </summary>
         public static void Copy(object source, object target)
         {
-            if (source == null || target == null)
-            {
-                return;
-            }
             var properties = source.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)
-                .Where(p => p.CanRead && p.GetSetMethod() != null && p.GetIndexParameters().Length == 0
-                            && !p.IsDefined(typeof(CloneIgnoreAttribute), true));
+                .Where(p => p.CanRead && p.GetSetMethod() != null && !p.IsDefined(typeof(CloneIgnoreAttribute), true));
             foreach (var property in properties)
             {
                 property.SetValue(target, property.GetValue(source));
@@ -104,18 +95,12 @@ namespace Seldavex.MvvmTools.Services
 
         public static void Register<T>(T service)
         {
-            lock (m_services)
-            {
-                m_services[typeof(T)] = service;
-            }
+            m_services[typeof(T)] = service;
         }
 
         public static T ResolveOrDefault<T>()
         {
-            lock (m_services)
-            {
-                return m_services.TryGetValue(typeof(T), out var service) ? (T)service : default;
-            }
+            return m_services.TryGetValue(typeof(T), out var service) ? (T)service : default;
         }
     }
 }

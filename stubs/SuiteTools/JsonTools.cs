@@ -26,7 +26,6 @@ namespace Common.SuiteTools
         /// <summary>
         /// The error of the last failed Load/Save; null after a success or when the file did not exist.
         /// </summary>
-        [ThreadStatic]
         private static Exception m_lastException;
 
         public static Exception LastException => m_lastException;
@@ -167,7 +166,6 @@ namespace Common.SuiteTools
             {
                 try
                 {
-                    lock (decryptor)
                     using (var plain = new MemoryStream())
                     {
                         using (var crypto = new CryptoStream(new MemoryStream(bytes), decryptor, CryptoStreamMode.Read))
@@ -214,7 +212,7 @@ namespace Common.SuiteTools
 
     /// <summary>
     /// Reads a collection declared as an interface by creating the implementation and populating it; writes it as a
-    /// plain array. Also reads the "$type"/"$values" form written without this converter.
+    /// plain array.
     /// </summary>
     public class JsonGenericTypeConverter<TInterface, TImplementation> : JsonConverter
         where TImplementation : TInterface, new()
@@ -237,12 +235,8 @@ namespace Common.SuiteTools
             {
                 return null;
             }
-            var token = Newtonsoft.Json.Linq.JToken.Load(reader);
             var result = new TImplementation();
-            using (var values = ((token as Newtonsoft.Json.Linq.JObject)?["$values"] ?? token).CreateReader())
-            {
-                serializer.Populate(values, result);
-            }
+            serializer.Populate(reader, result);
             return result;
         }
     }

@@ -8,8 +8,6 @@ using Common.Config.TestSettings.Aud.Speech;
 using Common.Config.TestSettings.Aud.WordRecognition;
 using Common.Config.TestSettings.Common;
 using Common.Config.TestSettings.Hit.Common;
-using Common.Config.TestSettings.Impedance;
-using Common.Config.TestSettings.Rem.Fitting;
 using Common.Config.TestSettings.Rem.Mpo;
 using Common.Interfaces.Core.Hit;
 using Common.Interfaces.Enums;

@@ -78,7 +78,6 @@ namespace Settings.Tests
                 manager.SetHearingAid(Earside.None, sameSide);
                 Assert.True(manager.IsSameEarside);
                 Assert.Null(manager.LeftHearingAid.Name);
-                Save(manager, false);
             }
         }
 
@@ -91,7 +90,6 @@ namespace Settings.Tests
                 manager.SetHearingAid(Earside.Left, new HearingAidSettings("Preset") { Voltage = 1.1 });
                 // Naming a held aid (SaveAs sets Name, then raises Description) must not clear the name again.
                 manager.SavePreset("Kept", manager.RightHearingAid);
-                Save(manager, false);
 
                 manager.LeftHearingAid.Voltage = 1.4;
                 Assert.Null(manager.LeftHearingAid.Name);

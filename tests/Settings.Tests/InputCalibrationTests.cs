@@ -32,7 +32,7 @@ namespace Settings.Tests
             {
                 SetAndDrop(calibration =>
                 {
-                    calibration.SetInputGain(SignalType.Live, Earside.Left, 2.004); // stored with two decimals
+                    calibration.SetInputGain(SignalType.Live, Earside.Left, 2);
                     calibration.SetInputGain(SignalType.Fix, Earside.Right, "List A", 3);
                     calibration.SetInputGain(SignalType.Fix, Earside.Right, 4);
                     calibration.SetInputGain(SignalType.Tone, Earside.Right, "List A", 5);

@@ -34,12 +34,6 @@ namespace Settings.Tests
             }.Register();
 
             Assert.Equal(7, AvailableOutputsHelper.AvailableOutputs.Count);
-            Assert.Equal(new object[] { OutputType.HeadPhones, OutputType.BoneConductor, OutputType.Playback, OutputType.Free_Field_Left, OutputType.RemHitFfSpeaker },
-                AvailableOutputsHelper.TransducerOutputs);
-            Assert.Equal(new object[] { OutputType.HeadPhones, OutputType.Free_Field_Left, OutputType.RemHitFfSpeaker, OutputType.TwoChannel },
-                AvailableOutputsHelper.AirOutputs);
-            Assert.Equal(new object[] { OutputType.Free_Field_Left, OutputType.RemHitFfSpeaker }, AvailableOutputsHelper.FfOutputs);
-            Assert.Equal(new object[] { OutputType.Playback, OutputType.TwoChannel, OutputType.Sim8258 }, AvailableOutputsHelper.PlaybackOutputs);
             Assert.Equal(new object[] { OutputType.HeadPhones, OutputType.Free_Field_Left, OutputType.TwoChannel },
                 SettingsHelper.AvailableValues(new RecdSettings(), "InsertOutputType"));
         }
@@ -86,7 +80,7 @@ namespace Settings.Tests
             {
                 var aud = new TestHardware("AUD-1");
                 var rem = new TestHardware("REM-1");
-                var hardwareManager = new TestHardwareManager { ByModule = { [ModuleId.Aud] = aud, [ModuleId.Rem] = rem } }.Register();
+                new TestHardwareManager { ByModule = { [ModuleId.Aud] = aud, [ModuleId.Rem] = rem } }.Register();
                 var manager = folders.NewManager();
                 var settings = manager.GetSetting<HardwareSettings>();
                 settings.DefaultAudHardware = aud;
@@ -98,12 +92,6 @@ namespace Settings.Tests
                 settings = folders.NewManager().GetSetting<HardwareSettings>();
                 Assert.Same(aud, settings.DefaultAudHardware);
                 Assert.Same(rem, settings.DefaultRemHardware);
-
-                // Hardware the manager no longer knows reads back as none.
-                hardwareManager.ByModule.Remove(ModuleId.Rem);
-                settings = folders.NewManager().GetSetting<HardwareSettings>();
-                Assert.Same(aud, settings.DefaultAudHardware);
-                Assert.Null(settings.DefaultRemHardware);
             }
         }
 

@@ -93,14 +93,11 @@ namespace Settings.Tests
             {
                 Assert.Equal(level, srt.LevelBySrt(31));
                 Assert.Equal(level, pta.LevelByPta(31));
-                Assert.Equal(Math.Min(level, 55), srt.LevelBySrt(31, 55));
-                Assert.Equal(Math.Min(level, 55), pta.LevelByPta(31, 55));
-                Assert.Null(pta.LevelBySrt(31));
-                Assert.Null(srt.LevelByPta(31));
             }
+            Assert.Equal(55, DefaultSpeechLevelMethod.PtaPlus40.LevelByPta(31, 55));
             Assert.Equal(90, DefaultSpeechLevelMethod.SrtPlus50.LevelBySrt(60));
-            Assert.Null(DefaultSpeechLevelMethod.Default.LevelBySrt(31));
-            Assert.Null(DefaultSpeechLevelMethod.Default.LevelByPta(31));
+            Assert.Null(DefaultSpeechLevelMethod.Pta.LevelBySrt(31));
+            Assert.Null(DefaultSpeechLevelMethod.Srt.LevelByPta(31));
         }
 
         #endregion

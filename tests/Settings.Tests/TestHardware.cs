@@ -21,7 +21,7 @@ namespace Settings.Tests
 
         public IHardware GetHardware(ModuleId moduleId, bool create) => ByModule.TryGetValue(moduleId, out var hardware) ? hardware : null;
 
-        public IHardware GetHardware(string id) => ByModule.Values.Concat(new[] { Active }).FirstOrDefault(h => h?.Id == id);
+        public IHardware GetHardware(string id) => ByModule.Values.FirstOrDefault(h => h.Id == id);
 
         public TestHardwareManager Register()
         {

@@ -11,9 +11,6 @@ namespace Common.Config.Helpers
         /// </summary>
         private static string GetUncName(string name)
         {
-            if (name == null)
-                return "";
-
             var match = m_portRegex.Match(name);
             return match.Success ? match.Value.ToUpperInvariant() : name.Trim();
         }

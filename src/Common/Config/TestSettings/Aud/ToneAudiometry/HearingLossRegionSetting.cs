@@ -28,10 +28,7 @@ namespace Common.Config.TestSettings.Aud.ToneAudiometry
         public HearingLossRegionSetting(string filePath)
         {
             m_filePath = filePath;
-            if (filePath != null)
-            {
-                JsonTools.Load(this, filePath);
-            }
+            JsonTools.Load(this, filePath);
         }
 
         #endregion
@@ -61,10 +58,7 @@ namespace Common.Config.TestSettings.Aud.ToneAudiometry
 
         public void Save(bool backup)
         {
-            if (m_filePath != null)
-            {
-                JsonTools.Save(this, m_filePath, backup ? JsonTools.Flags.None : JsonTools.Flags.NoBackup);
-            }
+            JsonTools.Save(this, m_filePath, backup ? JsonTools.Flags.None : JsonTools.Flags.NoBackup);
         }
 
         #endregion

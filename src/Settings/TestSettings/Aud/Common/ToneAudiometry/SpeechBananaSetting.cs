@@ -18,9 +18,7 @@ namespace Common.Config.TestSettings.Aud.ToneAudiometry {
 
         public SpeechBananaSetting(string filePath) {
             m_filePath = filePath;
-            if (filePath != null) {
-                JsonTools.Load(this, filePath);
-            }
+            JsonTools.Load(this, filePath);
         }
 
         [JsonIgnore]
@@ -39,9 +37,7 @@ namespace Common.Config.TestSettings.Aud.ToneAudiometry {
         public override string ToString() => m_name;
 
         public void Save(bool backup) {
-            if (m_filePath != null) {
-                JsonTools.Save(this, m_filePath, backup ? JsonTools.Flags.None : JsonTools.Flags.NoBackup);
-            }
+            JsonTools.Save(this, m_filePath, backup ? JsonTools.Flags.None : JsonTools.Flags.NoBackup);
         }
     }
 }
