@@ -53,14 +53,21 @@ namespace Seldavex.MvvmTools.Collections
         /// </summary>
         public void AddSorted<TKey>(T item, Func<T, TKey> keySelector)
         {
+            Insert(SortedIndex(keySelector(item), keySelector), item);
+        }
+
+        /// <summary>
+        /// The index of the first item whose key is greater than <paramref name="key"/> (Count when none is).
+        /// </summary>
+        protected int SortedIndex<TKey>(TKey key, Func<T, TKey> keySelector)
+        {
             var comparer = Comparer<TKey>.Default;
-            var key = keySelector(item);
             var index = 0;
             while (index < Count && comparer.Compare(keySelector(this[index]), key) <= 0)
             {
                 index++;
             }
-            Insert(index, item);
+            return index;
         }
     }
 
@@ -78,13 +85,7 @@ namespace Seldavex.MvvmTools.Collections
     {
         protected override void InsertItem(int index, T item)
         {
-            var comparer = Comparer<T>.Default;
-            index = 0;
-            while (index < Count && comparer.Compare(this[index], item) <= 0)
-            {
-                index++;
-            }
-            base.InsertItem(index, item);
+            base.InsertItem(SortedIndex(item, i => i), item);
         }
     }
 }
