@@ -66,10 +66,14 @@ namespace Settings.Tests
         {
             using (var folders = new TestFolders(culture: "en-US"))
             {
-                File.WriteAllText(Path.Combine(folders.DefaultSettingsPath, "CalibrationSettings.cjson"),
-                    "{ \"CalibrationPeriod\": 6, \"OperatorName\": \"Plain\" }");
                 Directory.CreateDirectory(Path.Combine(folders.DefaultSettingsPath, "US"));
                 File.WriteAllText(Path.Combine(folders.DefaultSettingsPath, "US", "CalibrationSettings.cjson"), "{ \"OperatorName\": \"Region\" }");
+                // Region defaults without plain defaults are used alone.
+                Assert.Equal("Region", folders.NewManager().GetSetting<CalibrationSettings>().OperatorName);
+
+                File.Delete(Path.Combine(folders.CommonSettingsPath, "CalibrationSettings.cjson"));
+                File.WriteAllText(Path.Combine(folders.DefaultSettingsPath, "CalibrationSettings.cjson"),
+                    "{ \"CalibrationPeriod\": 6, \"OperatorName\": \"Plain\" }");
                 var calibration = folders.NewManager().GetSetting<CalibrationSettings>();
                 Assert.Equal("Region", calibration.OperatorName);
                 Assert.Equal(6, calibration.CalibrationPeriod);
@@ -146,13 +150,15 @@ namespace Settings.Tests
                 Assert.Equal(Earside.Right, manager.GetSetting<GeneralSettings>().DefaultEarside);
                 manager.Load(userA);
                 Assert.Equal(Earside.Left, manager.GetSetting<GeneralSettings>().DefaultEarside);
+                // Log out, then save: each user's settings and default dates are saved when the next one is loaded.
+                manager.Load(null);
                 manager.Save();
 
                 var userADir = Path.Combine(folders.UserSettingsPath, userA.Guid.ToString().ToUpper());
                 var userBDir = Path.Combine(folders.UserSettingsPath, userB.Guid.ToString().ToUpper());
                 Assert.True(File.Exists(Path.Combine(userADir, "GeneralSettings.json")));
-                Assert.True(File.Exists(Path.Combine(userADir, "DefaultSettingsDates.cjson")));
                 Assert.True(File.Exists(Path.Combine(userBDir, "GeneralSettings.cjson")));
+                Assert.True(File.Exists(Path.Combine(userBDir, "DefaultSettingsDates.cjson")));
                 Assert.DoesNotContain("DefaultEarside", File.ReadAllText(Path.Combine(userBDir, "GeneralSettings.cjson")));
 
                 var next = folders.NewManager();
@@ -202,6 +208,24 @@ namespace Settings.Tests
             finally
             {
                 File.Delete(exportFile);
+            }
+        }
+
+        [Fact]
+        public void FailedImportPutsBackTheSettingsItReplaced()
+        {
+            using (var folders = new TestFolders())
+            {
+                var manager = folders.NewManager();
+                manager.GetSetting<CalibrationSettings>().CalibrationPeriod = 18;
+                manager.Save();
+                var file = Path.Combine(folders.DataPath, "two.settings");
+                File.WriteAllText(file, "{ \"CommonSettings\": { \"CalibrationSettings\": { \"CalibrationPeriod\": 24 }, \"Blocked\": { } } }");
+                // The second setting cannot be written: a folder stands where its temporary file goes.
+                Directory.CreateDirectory(Path.Combine(folders.CommonSettingsPath, "Blocked.cjson_temp"));
+
+                Assert.False(manager.Import(file));
+                Assert.Equal(18, folders.NewManager().GetSetting<CalibrationSettings>().CalibrationPeriod);
             }
         }
 

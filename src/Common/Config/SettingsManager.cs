@@ -11,11 +11,13 @@ using Common.Interfaces.Configuration;
 using Common.Interfaces.Enums;
 using Common.Interfaces.Setup;
 using Common.SuiteTools;
+using Seldavex.MvvmTools.Collections;
 using Seldavex.MvvmTools.Helpers.Implementations;
 using Seldavex.MvvmTools.Services;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using Newtonsoft.Json.Linq;
+using Newtonsoft.Json.Serialization;
 
 namespace Common.Config
 {
@@ -65,7 +67,10 @@ namespace Common.Config
                 }
                 if (File.Exists(oemDefaultFile))
                 {
-                    return CryptoFileHelper.CreateStreamReader(oemDefaultFile, m_configuration.DecryptorTransform).ReadToEnd();
+                    using (var reader = CryptoFileHelper.CreateStreamReader(oemDefaultFile, m_configuration.DecryptorTransform))
+                    {
+                        return reader.ReadToEnd();
+                    }
                 }
             }
             catch
@@ -135,6 +140,12 @@ namespace Common.Config
                             SaveSetting(setting);
                         }
                     }
+                    if (UseDefaultDates && m_userDefaultSettingsDates != null && m_userDefaultSettingsDatesChanged)
+                    {
+                        SaveJson(Path.Combine(m_configuration.UserSettingsPath, User.Guid.ToString().ToUpper(), DefaultSettingsDatesFile),
+                            m_userDefaultSettingsDates, User.EncryptorTransform ?? m_configuration.EncryptorTransform);
+                        m_userDefaultSettingsDatesChanged = false;
+                    }
                 }
                 User = user;
                 if (User == null)
@@ -200,7 +211,7 @@ namespace Common.Config
             }
             if (regionDefaultsText != null)
             {
-                var a = JObject.Parse(defaultsText);
+                var a = JObject.Parse(defaultsText ?? "{}");
                 var b = JObject.Parse(regionDefaultsText);
                 a.Merge(b, new JsonMergeSettings
                 {
@@ -460,6 +471,7 @@ namespace Common.Config
                 TypeNameHandling = TypeNameHandling.Auto,
                 TypeNameAssemblyFormatHandling = TypeNameAssemblyFormatHandling.Simple,
                 ObjectCreationHandling = ObjectCreationHandling.Replace,
+                SerializationBinder = new SettingsTypesBinder(),
                 Converters = new List<JsonConverter>(m_converters)
             };
             if (converters != null)
@@ -622,6 +634,33 @@ namespace Common.Config
 
         #endregion
 
+        #region Types Binder
 
+        /// <summary>
+        /// Lets the "$type" names of a settings file name only the settings' own types, the suite's, and the
+        /// framework's values and generic collections of them: a file cannot make any other type.
+        /// </summary>
+        private class SettingsTypesBinder : DefaultSerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                var type = base.BindToType(assemblyName, typeName);
+                if (!IsSettingsType(type))
+                {
+                    throw new JsonSerializationException("Type " + typeName + " is not a settings type");
+                }
+                return type;
+            }
+
+            private static bool IsSettingsType(Type type)
+            {
+                return (type.IsValueType || type == typeof(string) || type.Namespace == "System.Collections.Generic"
+                        || type.Assembly == typeof(SettingsManager).Assembly || type.Assembly == typeof(IRootSettings).Assembly
+                        || type.Assembly == typeof(ObservableCollection<>).Assembly)
+                       && type.GetGenericArguments().All(IsSettingsType);
+            }
+        }
+
+        #endregion
     }
 }

@@ -19,8 +19,8 @@ namespace Common.Config
         private class SettingsExportData
         {
             public int Version { get; set; } = 1;
-            public Dictionary<string, object> CommonSettings { get; set; } = new Dictionary<string, object>();
-            public Dictionary<string, object> UserSettings { get; set; } = new Dictionary<string, object>();
+            public Dictionary<string, JObject> CommonSettings { get; set; } = new Dictionary<string, JObject>();
+            public Dictionary<string, JObject> UserSettings { get; set; } = new Dictionary<string, JObject>();
         }
 
         private readonly SettingsManager m_settingsManager;
@@ -42,7 +42,7 @@ namespace Common.Config
             return JsonTools.Save(data, filePath, Configuration.EncryptorTransform, JsonTools.Flags.NoBackup);
         }
 
-        private void Populate(Dictionary<string, object> list, string dir, ModuleId[] moduleIds = null, ICryptoTransform cryptoTransform = null, bool plain = false)
+        private void Populate(Dictionary<string, JObject> list, string dir, ModuleId[] moduleIds = null, ICryptoTransform cryptoTransform = null, bool plain = false)
         {
             var files = Directory.EnumerateFiles(dir, plain ? "*.json" : "*.cjson", SearchOption.TopDirectoryOnly);
             foreach (var filePath in files)
@@ -113,7 +113,7 @@ namespace Common.Config
             return true;
         }
 
-        private void Save(Dictionary<string, object> list, string dir, ICryptoTransform cryptoTransform = null, bool plain = false)
+        private void Save(Dictionary<string, JObject> list, string dir, ICryptoTransform cryptoTransform = null, bool plain = false)
         {
             var invalidKey = list.Keys.FirstOrDefault(key => !IsPlainFileName(key));
             if (invalidKey != null)
@@ -140,7 +140,8 @@ namespace Common.Config
                             }
                             catch (Exception)
                             {
-
+                                File.Delete(filePath + "_temp");
+                                throw;
                             }
                         }
                         File.Move(filePath + "_temp", filePath);
@@ -149,6 +150,12 @@ namespace Common.Config
                         throw JsonTools.LastException ?? new Exception("Cannot save settings");
                 }
 
+            }
+            catch
+            {
+                foreach (var backupPath in Directory.EnumerateFiles(backupDir))
+                    File.Copy(backupPath, Path.Combine(dir, Path.GetFileName(backupPath)), true);
+                throw;
             }
             finally
             {
