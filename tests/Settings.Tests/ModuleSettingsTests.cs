@@ -66,6 +66,12 @@ namespace Settings.Tests
                 Assert.Equal(new[] { 50, 65, 80 }, rem.ReigSettings.TargetLevels);
                 Assert.Equal(new[] { 50, 65, 80 }, rem.LsmSettings.LiveSpeechMapSettings.TargetLevels);
                 Assert.Equal(new[] { TestId.Impedance, TestId.Reflex }, reader.GetSetting<ImpSettings>().ShownTestSettings.TestsToShow.ToArray());
+
+                // A shown-test section without a list gets the default tests too.
+                File.WriteAllText(Path.Combine(folders.UserSettingsPath, user.Guid.ToString().ToUpper(), "ImpSettings.json"), "{ \"ShownTestSettings\": { } }");
+                reader = folders.NewManager();
+                reader.Load(user);
+                Assert.Equal(new[] { TestId.Impedance, TestId.Reflex }, reader.GetSetting<ImpSettings>().ShownTestSettings.TestsToShow.ToArray());
             }
         }
 

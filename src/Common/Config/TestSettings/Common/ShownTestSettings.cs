@@ -35,6 +35,6 @@ namespace Common.Config.TestSettings.Common
             set => m_testsToShow = new ObservableCollection<TestId>(value.Distinct());
         }
 
-        private ObservableCollection<TestId> m_testsToShow;
+        private ObservableCollection<TestId> m_testsToShow = new ObservableCollection<TestId>();
     }
 }
