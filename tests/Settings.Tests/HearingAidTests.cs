@@ -28,6 +28,10 @@ namespace Settings.Tests
                 Assert.Equal(new[] { Resources.Default, "Alpha two", "Zeta" }, presets.Select(p => p.Name));
                 Assert.True(manager.IsDefault(presets[0]));
                 Assert.Equal(new[] { 1500 }, presets[1].CrossoverFrequencies);
+
+                // Saving a loaded preset under a new name keeps the old file.
+                manager.SavePreset("Omega", presets[2]);
+                Assert.Equal(new[] { Resources.Default, "Alpha two", "Omega", "Zeta" }, new HearingAidManager().AvailableHearingAidPresets.Select(p => p.Name));
             }
         }
 
@@ -78,6 +82,9 @@ namespace Settings.Tests
                 manager.SetHearingAid(Earside.None, sameSide);
                 Assert.True(manager.IsSameEarside);
                 Assert.Null(manager.LeftHearingAid.Name);
+
+                // A side without an aid of its own gets one, and it is the one the manager keeps.
+                Assert.Same(manager.GetHearingAid(Earside.Left), manager.LeftHearingAid);
             }
         }
 

@@ -182,6 +182,7 @@ namespace Common.Config.TestSettings.Common
       {
         hearingAid = (HearingAidSettings)hearingAid.Clone();
         SetHearingAid(earside, hearingAid);
+        hearingAid = GetHearingAid(earside, null, false);
       }
       return hearingAid;
     }

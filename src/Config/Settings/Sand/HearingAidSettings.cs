@@ -317,6 +317,7 @@ namespace Common.Config.TestSettings.Common
 
     public void SaveAs(string name, string path = null)
     {
+      IsLoaded = false;
       Name = name;
       Path = path ?? System.IO.Path.Combine(SuiteProps.Configuration.DataPath, "HearingAids", FileName);
       Save();
