@@ -107,9 +107,11 @@ namespace Settings.Tests
             Assert.Equal(OutputType.RemHitFfAmpSpeaker, settings.OutputType);
             Assert.Equal(new object[] { OutputType.RemHitFfSpeaker, OutputType.RemHitFfAmpSpeaker }, settings.AvailableFFOutputs);
 
-            // An audiometer with output control, other than the REM box, gives the outputs.
+            // An audiometer with output control, other than the REM box, gives the outputs when it is preferred.
             hardwareManager.ByModule[ModuleId.Ar] = new TestHardware("AUD-1", OutputType.Free_Field_Left) { HasOutputControl = true };
             Assert.True(settings.IsAudiometerOutputAvailable);
+            Assert.Equal(OutputType.RemHitFfAmpSpeaker, settings.OutputType);
+            settings.PreferAudiometerOutput = true;
             Assert.Equal(OutputType.RemHitFfSpeaker, settings.OutputType);
             hardwareManager.ByModule[ModuleId.Ar] = rem;
             Assert.False(settings.IsAudiometerOutputAvailable);

@@ -93,7 +93,7 @@ public class FFSpeakerSettings : Settings
 
     private IHardware GetOutputHardware()
     {
-        var oh = GetAudiometerHardware();
+        var oh = PreferAudiometerOutput ? GetAudiometerHardware() : null;
         oh ??= SuiteProps.Resolve<IHardwareManager>()?.GetHardware(ModuleId.Rem, true);
         return oh;
     }
