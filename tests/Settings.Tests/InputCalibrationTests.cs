@@ -1,6 +1,4 @@
-using System;
 using System.IO;
-using System.Runtime.CompilerServices;
 using Common.Config.Suite.Aud;
 using Common.Interfaces.Enums;
 using Xunit;
@@ -10,12 +8,11 @@ namespace Settings.Tests
     public class InputCalibrationTests
     {
         [Fact]
-        public void GainsSavedByTheFinalizerAreReadBackByANewInstance()
+        public void GainsAreSavedWhenSetAndReadBackByANewInstance()
         {
             using (var folders = new TestFolders())
             {
-                SetAndDrop(calibration => calibration.SetInputGain(SignalType.Tone, Earside.Left, 1.5));
-                RunFinalizers();
+                new InputCalibrationSettings().SetInputGain(SignalType.Tone, Earside.Left, 1.5);
                 Assert.True(File.Exists(Path.Combine(folders.DataPath, "Calibration", "AudiometryInput.json")));
 
                 var next = new InputCalibrationSettings();
@@ -30,14 +27,11 @@ namespace Settings.Tests
         {
             using (new TestFolders())
             {
-                SetAndDrop(calibration =>
-                {
-                    calibration.SetInputGain(SignalType.Live, Earside.Left, 2);
-                    calibration.SetInputGain(SignalType.Fix, Earside.Right, "List A", 3);
-                    calibration.SetInputGain(SignalType.Fix, Earside.Right, 4);
-                    calibration.SetInputGain(SignalType.Tone, Earside.Right, "List A", 5);
-                });
-                RunFinalizers();
+                var calibration = new InputCalibrationSettings();
+                calibration.SetInputGain(SignalType.Live, Earside.Left, 2);
+                calibration.SetInputGain(SignalType.Fix, Earside.Right, "List A", 3);
+                calibration.SetInputGain(SignalType.Fix, Earside.Right, 4);
+                calibration.SetInputGain(SignalType.Tone, Earside.Right, "List A", 5);
 
                 var next = new InputCalibrationSettings();
                 Assert.Equal(2, next.GetInputGain(SignalType.Live, Earside.Right));
@@ -47,20 +41,6 @@ namespace Settings.Tests
                 Assert.Null(next.TryGetInputGain(SignalType.Fix, Earside.Right, "List B"));
                 Assert.Equal(5, next.GetInputGain(SignalType.Tone, Earside.Right));
             }
-        }
-
-        // Kept out of line so that no reference to the instance stays on the test's stack frame.
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private static void SetAndDrop(Action<InputCalibrationSettings> set)
-        {
-            set(new InputCalibrationSettings());
-        }
-
-        // InputCalibrationSettings saves from its finalizer.
-        private static void RunFinalizers()
-        {
-            GC.Collect();
-            GC.WaitForPendingFinalizers();
         }
     }
 }

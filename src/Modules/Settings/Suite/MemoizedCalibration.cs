@@ -80,6 +80,7 @@ namespace Common.Config.Suite.Aud
                 m_inputGains.Add(key, gain);
 
             m_changed = true;
+            Save();
         }
 
         private void Save()
