@@ -43,7 +43,8 @@ namespace Common.Config.Helpers
             {
                 using (var searcher = new ManagementObjectSearcher("SELECT * FROM WIN32_SerialPort"))
                 {
-                    var objs = searcher.Get()?.Cast<ManagementBaseObject>();
+                    using var results = searcher.Get();
+                    var objs = results?.Cast<ManagementBaseObject>().ToList();
 
                     if (objs != null)
                         for (int i = 0; i < ports.Length; ++i)
@@ -60,6 +61,7 @@ namespace Common.Config.Helpers
                                 // ignore
                             }
                         }
+                    objs?.ForEach(o => o.Dispose());
 
                 }
             }

@@ -32,7 +32,7 @@ namespace Common.Config.TestSettings.Aud.ToneAudiometry {
             m_selectedSpeechBananaSetting = m_availableSpeechBananaSettings.FirstOrDefault(s => global::Common.SuiteTools.CultureProps.IsLanguage(s.Language));
 
             if (m_selectedSpeechBananaSetting == null) {
-                m_selectedSpeechBananaSetting = m_availableSpeechBananaSettings.FirstOrDefault(s => global::Common.SuiteTools.CultureProps.IsLanguage("en"));
+                m_selectedSpeechBananaSetting = m_availableSpeechBananaSettings.FirstOrDefault(s => s.Language?.StartsWith("en") == true);
             }
             if (m_selectedSpeechBananaSetting == null) {
                 m_selectedSpeechBananaSetting = m_availableSpeechBananaSettings.FirstOrDefault();
