@@ -53,7 +53,7 @@ namespace Common.Config
                     JObject jObj = null;
                     try
                     {
-                        jObj = JsonTools.DefaultSerializer(0, m_settingsManager.Converters.ToArray())
+                        jObj = JsonTools.DefaultSerializer(Formatting.None, m_settingsManager.Converters.ToArray())
                                .Deserialize(jreader) as JObject;
                     }
                     catch //file is encrypted or corrupt
@@ -183,8 +183,8 @@ namespace Common.Config
                 var path = Directory.EnumerateFiles(dir, "*.settings")?.FirstOrDefault();
 
                 if (string.IsNullOrEmpty(path)) return false;
-                var manager = new SettingsExportImport(settingsManager);
-                if (manager.Import(path, dir))
+                var exportImport = new SettingsExportImport(settingsManager);
+                if (exportImport.Import(path, dir))
                 {
                     File.Delete(path);
                     return true;

@@ -211,15 +211,15 @@ namespace Common.Config
             }
             if (regionDefaultsText != null)
             {
-                var a = JObject.Parse(defaultsText ?? "{}");
-                var b = JObject.Parse(regionDefaultsText);
-                a.Merge(b, new JsonMergeSettings
+                var defaults = JObject.Parse(defaultsText ?? "{}");
+                var regionDefaults = JObject.Parse(regionDefaultsText);
+                defaults.Merge(regionDefaults, new JsonMergeSettings
                 {
                     MergeArrayHandling = MergeArrayHandling.Replace,
                     MergeNullValueHandling = MergeNullValueHandling.Ignore,
 
                 });
-                return a.ToString(Formatting.Indented);
+                return defaults.ToString(Formatting.Indented);
             }
             return defaultsText;
         }
@@ -285,15 +285,15 @@ namespace Common.Config
                                     var text = sr.ReadToEnd();
                                     if (!string.IsNullOrEmpty(defaultsText))
                                     {
-                                        var a = JObject.Parse(defaultsText);
-                                        var b = JObject.Parse(text);
-                                        a.Merge(b, new JsonMergeSettings
+                                        var defaults = JObject.Parse(defaultsText);
+                                        var saved = JObject.Parse(text);
+                                        defaults.Merge(saved, new JsonMergeSettings
                                         {
                                             MergeArrayHandling = MergeArrayHandling.Replace,
                                             MergeNullValueHandling = MergeNullValueHandling.Ignore,
 
                                         });
-                                        text = a.ToString(Formatting.Indented);
+                                        text = defaults.ToString(Formatting.Indented);
                                     }
                                     LoadJsonFromText(text, settings, converters);
                                 }
@@ -340,9 +340,9 @@ namespace Common.Config
                         }
                     }
 
-                    if (m_settings.TryGetValue(typeof(T), out var x))
+                    if (m_settings.TryGetValue(typeof(T), out var loadedSettings))
                     {
-                        if (x != settings)
+                        if (loadedSettings != settings)
                         {
                             m_settings[typeof(T)] = settings;
                         }
@@ -491,8 +491,7 @@ namespace Common.Config
 
         private bool SaveJson(string path, object obj, ICryptoTransform cryptoTransform, JsonConverter[] converters = null)
         {
-            JsonSerializer ser;
-            ser = new JsonSerializer
+            var ser = new JsonSerializer
             {
                 Formatting = Formatting.Indented,
                 TypeNameHandling = TypeNameHandling.Auto,

@@ -82,10 +82,10 @@ public class FFSpeakerSettings : Settings
             return null;
         }
 
-        var ah = hardwareManager.GetHardware(ModuleId.Ar, false);
-        if (ah != null && ah != hardwareManager.GetHardware(ModuleId.Rem, false) && ah.Device.GetInterface<IOutputControl>() != null)
+        var audiometerHardware = hardwareManager.GetHardware(ModuleId.Ar, false);
+        if (audiometerHardware != null && audiometerHardware != hardwareManager.GetHardware(ModuleId.Rem, false) && audiometerHardware.Device.GetInterface<IOutputControl>() != null)
         {
-            return ah;
+            return audiometerHardware;
         }
 
         return null;
@@ -93,9 +93,9 @@ public class FFSpeakerSettings : Settings
 
     private IHardware GetOutputHardware()
     {
-        var oh = PreferAudiometerOutput ? GetAudiometerHardware() : null;
-        oh ??= SuiteProps.Resolve<IHardwareManager>()?.GetHardware(ModuleId.Rem, true);
-        return oh;
+        var outputHardware = PreferAudiometerOutput ? GetAudiometerHardware() : null;
+        outputHardware ??= SuiteProps.Resolve<IHardwareManager>()?.GetHardware(ModuleId.Rem, true);
+        return outputHardware;
     }
 
     [JsonIgnore]

@@ -64,8 +64,8 @@ namespace Common.Config.TestSettings.Rem.Fitting
     [Group("Client")]
     public HearingAidExperience HearingAidExperience
     {
-      get => m_hearingAudExperience;
-      set => SetProperty(value, ref m_hearingAudExperience);
+      get => m_hearingAidExperience;
+      set => SetProperty(value, ref m_hearingAidExperience);
     }
     [Label("Language_Desc")]
     [ExcludedValues(FittingLanguage.Undefined)]
@@ -78,7 +78,7 @@ namespace Common.Config.TestSettings.Rem.Fitting
 
     private FittingAge m_fittingAge = FittingAge.Adult;
     private ClientType m_clientType = ClientType.Adult;
-    private HearingAidExperience m_hearingAudExperience = HearingAidExperience.NewUser;
+    private HearingAidExperience m_hearingAidExperience = HearingAidExperience.NewUser;
     private FittingLanguage m_fittingLanguage = FittingLanguage.NonTonal;
     private DateTime? m_dateOfBirth;
   }
