@@ -32,7 +32,7 @@ namespace Common.Config.Helpers
                 System.Array.Sort(ports);
 
                 if (shortNames)
-                    return ports.Cast<string>().ToList();
+                    return ports.ToList();
             }
             catch (System.Exception)
             {
@@ -70,7 +70,7 @@ namespace Common.Config.Helpers
                 // ignore
             }
 
-            return ports?.Cast<string>().ToList();
+            return ports?.ToList();
         }
 
         public IList<string> COMValues => m_values ?? (m_values = GetValues(m_shortNames));

@@ -12,8 +12,7 @@ namespace Common.Config.TestSettings.Common
   {
     private static IHardware GetDefaultHardware()
     {
-      IHardware hardware = SuiteProps.Resolve<IHardwareManager>()?.GetActiveHardware();
-      return hardware;
+      return SuiteProps.Resolve<IHardwareManager>()?.GetActiveHardware();
     }
 
     private static IHardware m_hardware;
@@ -72,8 +71,7 @@ namespace Common.Config.TestSettings.Common
         IHardware hardware = Hardware;
         if (hardware != null)
         {
-          IList<object> airOutputs = hardware.Device.Outputs.Where(o => o.IsAir()).Cast<object>().ToList();
-          return airOutputs;
+          return hardware.Device.Outputs.Where(o => o.IsAir()).Cast<object>().ToList();
         }
         return new List<object> { OutputType.EarSpeaker, OutputType.Free_Field_Left };
       }
@@ -86,8 +84,7 @@ namespace Common.Config.TestSettings.Common
         IHardware hardware = Hardware;
         if (hardware != null)
         {
-          IList<object> ffOutputs = hardware.Device.Outputs.Where(o => o.IsFF()).Cast<object>().ToList();
-          return ffOutputs;
+          return hardware.Device.Outputs.Where(o => o.IsFF()).Cast<object>().ToList();
         }
         return new List<object> { OutputType.Free_Field_Left };
       }
@@ -100,8 +97,7 @@ namespace Common.Config.TestSettings.Common
         IHardware hardware = Hardware;
         if (hardware != null)
         {
-          IList<object> ffOutputs = hardware.Device.Outputs.Where(o => o.IsPlayback()).Cast<object>().ToList();
-          return ffOutputs;
+          return hardware.Device.Outputs.Where(o => o.IsPlayback()).Cast<object>().ToList();
         }
         return new List<object> { OutputType.EarSpeaker, OutputType.Free_Field_Left };
       }
@@ -134,8 +130,7 @@ namespace Common.Config.TestSettings.Common
         IHardware hardware = Hardware;
         if (hardware != null)
         {
-          IList<object> recdOutputs = hardware.Device.Outputs.Where(o => o.IsAC() || (o == OutputType.Free_Field_Left)).Cast<object>().ToList();
-          return recdOutputs;
+          return hardware.Device.Outputs.Where(o => o.IsAC() || (o == OutputType.Free_Field_Left)).Cast<object>().ToList();
         }
         return new List<object> { OutputType.EarSpeaker, OutputType.Free_Field_Left };
       }

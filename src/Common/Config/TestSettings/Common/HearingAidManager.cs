@@ -120,8 +120,7 @@ namespace Common.Config.TestSettings.Common
 
     public HearingAidSettings GetDefault()
     {
-      HearingAidSettings f = AvailableHearingAidPresets.First( (x)=>(x.Guid == c_defaultGuid));
-      return f;
+      return AvailableHearingAidPresets.First( (x)=>(x.Guid == c_defaultGuid));
     }
 
     public IObservableCollection<HearingAidSettings> AvailableHearingAidPresets

@@ -49,7 +49,7 @@ public class FittingSettings : RootSettings
         {
             // Set default supported fitting prescription rule
             m_reigFittingPrescriptionType =
-                ((FittingPrescriptionType[]) System.Enum.GetValues(typeof(FittingPrescriptionType))).Cast<FittingPrescriptionType>().FirstOrDefault(x => x.IsReigFittingSupported());
+                System.Enum.GetValues(typeof(FittingPrescriptionType)).Cast<FittingPrescriptionType>().FirstOrDefault(x => x.IsReigFittingSupported());
         }
 
         // Validate whether the prescription type are supported
@@ -58,7 +58,7 @@ public class FittingSettings : RootSettings
         {
             // Set default supported fitting prescription rule
             m_rearFittingPrescriptionType =
-                ((FittingPrescriptionType[]) System.Enum.GetValues(typeof(FittingPrescriptionType))).Cast<FittingPrescriptionType>().FirstOrDefault(x => x.IsRearFittingSupported());
+                System.Enum.GetValues(typeof(FittingPrescriptionType)).Cast<FittingPrescriptionType>().FirstOrDefault(x => x.IsRearFittingSupported());
         }
 
         // Validate whether the prescription type are supported
@@ -67,7 +67,7 @@ public class FittingSettings : RootSettings
         {
             // Set default supported fitting prescription rule
             m_couplerFittingPrescriptionType =
-                ((FittingPrescriptionType[]) System.Enum.GetValues(typeof(FittingPrescriptionType))).Cast<FittingPrescriptionType>().FirstOrDefault(x => x.IsHitFittingSupported());
+                System.Enum.GetValues(typeof(FittingPrescriptionType)).Cast<FittingPrescriptionType>().FirstOrDefault(x => x.IsHitFittingSupported());
         }
 
         m_hearingAidManager = SuiteProps.Resolve<HearingAidManager>() ?? SuiteProps.Register<HearingAidManager>(new HearingAidManager());
