@@ -69,14 +69,14 @@ namespace SettingsExample
             var userB = new User("0B0B0B0B-0000-0000-0000-00000000000B");
             var manager = new SettingsManager(configuration);
 
-            // J1/J2: a common setting, merged with Defaults/CalibrationSettings.cjson when the folder has one.
+            // A common setting, merged with Defaults/CalibrationSettings.cjson when the folder has one.
             var calibration = manager.GetSetting<CalibrationSettings>();
             Console.WriteLine($"read CalibrationSettings: CalibrationPeriod={calibration.CalibrationPeriod}, OperatorName={calibration.OperatorName}");
             calibration.CalibrationPeriod = calibration.CalibrationPeriod % 24 + 1;
             manager.SaveSetting<CalibrationSettings>();
             Console.WriteLine($"wrote {Path.Combine(configuration.CommonSettingsPath, "CalibrationSettings.cjson")}: CalibrationPeriod={calibration.CalibrationPeriod}");
 
-            // J3: user settings.
+            // User settings.
             manager.Load(userA);
             var general = manager.GetSetting<GeneralSettings>();
             Console.WriteLine($"user A GeneralSettings: DefaultEarside={general.DefaultEarside}");
@@ -87,12 +87,12 @@ namespace SettingsExample
             Console.WriteLine($"back to user A: DefaultEarside={manager.GetSetting<GeneralSettings>().DefaultEarside}");
             Console.WriteLine($"wrote {Path.Combine(configuration.UserSettingsPath, userA.Guid.ToString().ToUpper(), "GeneralSettings.json")}");
 
-            // J5: access levels, kept in AccessLevel.cjson by Save().
+            // Access levels, kept in AccessLevel.cjson by Save().
             calibration.SetAccessLevel(nameof(CalibrationSettings.CalibrationPeriod), AccessLevel.Service);
             manager.Save();
             Console.WriteLine($"access level of CalibrationPeriod: {new SettingsManager(configuration).GetSetting<CalibrationSettings>().GetAccessLevel(nameof(CalibrationSettings.CalibrationPeriod))}");
 
-            // J4: export, then import into the same folders (the manager turns read-only).
+            // Export, then import into the same folders (the manager turns read-only).
             var exportFile = Path.Combine(configuration.DataPath, "export.settings");
             Console.WriteLine($"export to {exportFile}: {manager.Export(exportFile)}");
             var exported = JObject.Parse(File.ReadAllText(exportFile));

@@ -11,7 +11,7 @@ namespace Settings.Tests
 {
     public class RulesTests
     {
-        #region J11 fitting
+        #region Fitting
 
         [Fact]
         public void PrescriptionsStartFromTheCultureAndFollowTheTest()
@@ -74,7 +74,7 @@ namespace Settings.Tests
 
         #endregion
 
-        #region J12 speech levels
+        #region Speech levels
 
         [Fact]
         public void SpeechLevelFollowsItsMethodUpToTheCap()
@@ -102,7 +102,7 @@ namespace Settings.Tests
 
         #endregion
 
-        #region J13 auto audiometry timing
+        #region Auto audiometry timing
 
         [Fact]
         public void AutoAudiometryTimingKeepsItsOrder()
@@ -129,7 +129,7 @@ namespace Settings.Tests
 
         #endregion
 
-        #region J14 tone points
+        #region Tone points
 
         [Fact]
         public void TonePointStaysOnTheAudiogram()

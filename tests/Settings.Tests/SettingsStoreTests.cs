@@ -30,7 +30,7 @@ namespace Settings.Tests
             }
         }
 
-        #region J1 load
+        #region Load
 
         [Fact]
         public void ShippedDefaultsAreMergedUnderSavedValuesAndAgainWhenNewer()
@@ -87,7 +87,7 @@ namespace Settings.Tests
 
         #endregion
 
-        #region J2 save
+        #region Save
 
         [Fact]
         public void EncryptedSettingIsNotPlainJsonAndReadsBack()
@@ -132,7 +132,7 @@ namespace Settings.Tests
 
         #endregion
 
-        #region J3 per-user
+        #region Per-user
 
         [Fact]
         public void UserSettingsFollowTheLoadedUser()
@@ -169,7 +169,7 @@ namespace Settings.Tests
 
         #endregion
 
-        #region J4 export / import
+        #region Export / import
 
         [Theory]
         [InlineData(true)]
@@ -260,7 +260,7 @@ namespace Settings.Tests
 
         #endregion
 
-        #region J5 access levels
+        #region Access levels
 
         [Fact]
         public void ClassLevelIsTheFloorAndForcedLevelAlwaysWins()
