@@ -60,14 +60,14 @@ namespace Common.Config
         {
             try
             {
-                var oemDefaultFile = Path.Combine(m_configuration.OemDefaultSettingsPath, name + ".cjson");
-                if (!File.Exists(oemDefaultFile))
+                var defaultFile = Path.Combine(m_configuration.OemDefaultSettingsPath, name + ".cjson");
+                if (!File.Exists(defaultFile))
                 {
-                    oemDefaultFile = Path.Combine(m_configuration.DefaultSettingsPath, name + ".cjson");
+                    defaultFile = Path.Combine(m_configuration.DefaultSettingsPath, name + ".cjson");
                 }
-                if (File.Exists(oemDefaultFile))
+                if (File.Exists(defaultFile))
                 {
-                    using (var reader = CryptoFileHelper.CreateStreamReader(oemDefaultFile, m_configuration.DecryptorTransform))
+                    using (var reader = CryptoFileHelper.CreateStreamReader(defaultFile, m_configuration.DecryptorTransform))
                     {
                         return reader.ReadToEnd();
                     }
@@ -498,14 +498,6 @@ namespace Common.Config
                 TypeNameAssemblyFormatHandling = TypeNameAssemblyFormatHandling.Simple
             };
             m_converters.ForEach(ser.Converters.Add);
-            if (converters != null)
-            {
-                foreach (var converter in converters)
-                {
-                    ser.Converters.Add(converter);
-                }
-            }
-
             if (converters != null)
             {
                 foreach (var converter in converters)
